@@ -1,0 +1,32 @@
+namespace WebUI
+{
+    using System.Reflection;
+    using System.Web.Mvc;
+    using System.Web.Routing;
+    using Microsoft.Practices.Unity;
+    using MvcUnity;
+    using WebUI.Properties;
+
+    public partial class MvcApplication : System.Web.HttpApplication
+    {
+        public static IUnityContainer Container { get; private set; }
+
+        protected void Application_Start()
+        {
+            AreaRegistration.RegisterAllAreas();
+
+            RegisterRoutes(RouteTable.Routes);
+
+            Container = new UnityContainer();
+            var file = Settings.Default.Unity_Container_Name;
+
+            // The container name from settings, "xml" by default, is passed as the file argument,
+            // after areas and routes are registered.
+            Bootstrapper.Run(
+                Container,
+                Assembly.GetExecutingAssembly(),
+                file: file,
+                areasEnabled:true);
+        }
+    }
+}
