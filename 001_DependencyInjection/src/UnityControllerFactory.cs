@@ -37,6 +37,16 @@ namespace DependencyInjection
             Initialise();
         }
 
+        public UnityControllerFactory(IUnityContainer container)
+        {
+            if (container == null)
+                throw new ArgumentNullException("container");
+
+            this.container = container;
+
+            RegisterControllers(container);
+        }
+
         protected override IController GetControllerInstance(RequestContext requestContext, Type controllerType)
         {
             try

@@ -1,6 +1,7 @@
 using System.Web.Mvc;
 
 using Microsoft.Practices.Unity;
+using DependencyInjection;
 
 
 namespace MvcUnity
@@ -20,7 +21,7 @@ namespace MvcUnity
                 SetDefaultBinder(container);
             }
             
-            var controllerFactory = new ControllerFactory(container, configSectionName, containerName);
+            var controllerFactory = new UnityControllerFactory(container, configSectionName, containerName);
             SetControllerFactory(controllerFactory);
         }
 
@@ -28,7 +29,7 @@ namespace MvcUnity
         {
             SetDefaultBinder(container);
 
-            var controllerFactory = new ControllerFactory(container);
+            var controllerFactory = new UnityControllerFactory(container);
             SetControllerFactory(controllerFactory);
         }
         private static void SetDefaultBinder(IUnityContainer container)

@@ -22,11 +22,15 @@ namespace WebUI
 
             // The container name from settings, "xml" by default, is passed as the file argument,
             // after areas and routes are registered.
-            Bootstrapper.Run(
-                Container,
-                Assembly.GetExecutingAssembly(),
-                file: file,
-                areasEnabled:true);
+            BootStrapper.Run(Container, Settings.Default.Unity_Configuation_Section_Name, file);
+        }
+
+        public static void RegisterRoutes(RouteCollection routes)
+        {
+            routes.MapRoute(
+                "Default",
+                "{controller}/{action}/{id}",
+                new { controller = "Contact", action = "Index", id = UrlParameter.Optional });
         }
     }
 }

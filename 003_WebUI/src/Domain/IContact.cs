@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public interface IContact
+    {
+        int Id { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Domain
+{
+    using System.Linq;
+
+    public interface IRepository
+    {
+        IQueryable<IContact> Contacts { get; }
+    }
+}
