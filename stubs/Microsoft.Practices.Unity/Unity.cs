@@ -4,7 +4,7 @@ using System;
 
 namespace Microsoft.Practices.Unity
 {
-    public interface IUnityContainer : IDisposable
+    public interface IUnityContainer
     {
         object Resolve(Type type);
 
@@ -48,11 +48,6 @@ namespace Microsoft.Practices.Unity
             var lifetime = lifetimeManager == null ? null : new LifetimeAdapter(lifetimeManager);
             container.RegisterType(from, to, null, lifetime);
             return this;
-        }
-
-        public void Dispose()
-        {
-            container.Dispose();
         }
     }
 
