@@ -118,10 +118,11 @@ namespace Tests
         }
 
         [Fact]
-        public void KeepsOneInstancePerRequest()
+        public void KeepsOneInstancePerRequestAndType()
         {
             var container = new UnityContainer();
             container.RegisterType(typeof(IGreeter), typeof(Greeter), new HttpContextLifetimeManager());
+            container.RegisterType(typeof(Person), typeof(Person), new HttpContextLifetimeManager());
             // On Mono a current HttpContext swaps in the web configuration; it is put back after.
             var configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
             var appConfig = configSystem.GetValue(null);
@@ -130,6 +131,7 @@ namespace Tests
                 HttpContext.Current = Request();
                 var first = container.Resolve<IGreeter>();
                 Assert.Same(first, container.Resolve<IGreeter>());
+                Assert.IsType<Person>(container.Resolve(typeof(Person)));
 
                 HttpContext.Current = Request();
                 Assert.NotSame(first, container.Resolve<IGreeter>());

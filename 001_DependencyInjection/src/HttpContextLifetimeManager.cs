@@ -7,12 +7,12 @@ using Microsoft.Practices.Unity;
 namespace DependencyInjection
 {
     /// <summary>
-    /// Keeps one value per web request in HttpContext.Items under a single fixed key, so all
-    /// instances of this manager share one slot per request.
+    /// Keeps one value per web request in HttpContext.Items under a key of its own, so each
+    /// instance of this manager has its own slot per request.
     /// </summary>
     public class HttpContextLifetimeManager : LifetimeManager, IDisposable
     {
-        private const string itemName = "HttpContextLifetimeManager";
+        private readonly string itemName = Guid.NewGuid().ToString();
 
         public override object GetValue()
         {
