@@ -46,6 +46,9 @@ namespace Tests
     {
         [Required(ErrorMessage = "Name is required")]
         public string Name { get; set; }
+
+        [Required]
+        public string Email { get; set; }
     }
 
     public class UnityModelBinderTests
@@ -73,13 +76,14 @@ namespace Tests
         }
 
         [Fact]
-        public void MetadataTypeRuleGivesItsMessageUnderTheKeyUsed()
+        public void MetadataTypeRulesGiveTheirMessagesUnderTheKeyUsed()
         {
-            var context = Context(new NameValueCollection { { "person.Name", "" } });
+            var context = Context(new NameValueCollection { { "person.Name", "" }, { "Email", "" } });
 
             new UnityModelBinder<Person>(new UnityContainer()).BindModel(null, context);
 
             Assert.Equal("Name is required", Assert.Single(context.ModelState["person.Name"].Errors).ErrorMessage);
+            Assert.Equal("The Email field is required.", Assert.Single(context.ModelState["Email"].Errors).ErrorMessage);
         }
     }
 

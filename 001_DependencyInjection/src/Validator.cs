@@ -56,8 +56,10 @@ namespace DependencyInjection
             if (!attribute.IsValid(value))
             {
                 // Uses the literal message when set, otherwise reads it from the resource type;
-                // with neither set, the resource lookup gets a null type.
-                string message = attribute.ErrorMessage ?? GetResourceMessage(attribute.ErrorMessageResourceType, attribute.ErrorMessageResourceName);
+                // with neither set, the attribute's default message names the property.
+                string message = attribute.ErrorMessage ?? (attribute.ErrorMessageResourceType != null
+                    ? GetResourceMessage(attribute.ErrorMessageResourceType, attribute.ErrorMessageResourceName)
+                    : attribute.FormatErrorMessage(property.Name));
                 modelState.AddModelError(propertyName, message);
             }
         }
