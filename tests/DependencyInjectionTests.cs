@@ -85,6 +85,17 @@ namespace Tests
             Assert.Equal("Name is required", Assert.Single(context.ModelState["person.Name"].Errors).ErrorMessage);
             Assert.Equal("The Email field is required.", Assert.Single(context.ModelState["Email"].Errors).ErrorMessage);
         }
+
+        [Fact]
+        public void AValueThatDoesNotConvertIsAModelError()
+        {
+            var context = Context(new NameValueCollection { { "Age", "x" } });
+
+            var person = (Person)new UnityModelBinder<Person>(new UnityContainer()).BindModel(null, context);
+
+            Assert.Equal(0, person.Age);
+            Assert.Single(context.ModelState["Age"].Errors);
+        }
     }
 
     public class UnityControllerFactoryTests

@@ -68,7 +68,14 @@ namespace DependencyInjection
             if (valueResult != null)
             {
                 bindingContext.ModelState.SetModelValue(key, valueResult);
-                value = valueResult.ConvertTo(type);
+                try
+                {
+                    value = valueResult.ConvertTo(type);
+                }
+                catch (Exception e)
+                {
+                    bindingContext.ModelState.AddModelError(key, e);
+                }
             }
 
             return value;
