@@ -119,9 +119,12 @@ namespace Tests
         }
 
         [Fact]
-        public void GivesNullForATypeThatIsNotAController()
+        public void RejectsAMissingTypeAsNotFoundAndATypeThatIsNotAController()
         {
-            Assert.Null(new Factory().Create(typeof(Greeter)));
+            var factory = new Factory();
+
+            Assert.Equal(404, Assert.Throws<HttpException>(() => factory.Create(null)).GetHttpCode());
+            Assert.Throws<ArgumentException>(() => factory.Create(typeof(Greeter)));
         }
     }
 

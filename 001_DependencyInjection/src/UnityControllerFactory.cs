@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
 using System.Configuration;
@@ -49,20 +50,13 @@ namespace DependencyInjection
 
         protected override IController GetControllerInstance(RequestContext requestContext, Type controllerType)
         {
-            try
-            {
-                if (controllerType == null)
-                    throw new ArgumentNullException("controllerType");
+            if (controllerType == null)
+                throw new HttpException(404, "No controller was found for the requested path");
 
-                if (!typeof(IController).IsAssignableFrom(controllerType))
-                    throw new ArgumentException(string.Format("Type requested is not a controller: {0}", controllerType.Name), "controllerType");
+            if (!typeof(IController).IsAssignableFrom(controllerType))
+                throw new ArgumentException(string.Format("Type requested is not a controller: {0}", controllerType.Name), "controllerType");
 
-                return container.Resolve(controllerType) as IController;
-            }
-            catch
-            {
-                return null;
-            }
+            return container.Resolve(controllerType) as IController;
         }
 
         private static void RegisterControllers(IUnityContainer container)
