@@ -1,6 +1,5 @@
 namespace WebUI
 {
-    using System.Reflection;
     using System.Web.Mvc;
     using System.Web.Routing;
     using Microsoft.Practices.Unity;
@@ -18,11 +17,10 @@ namespace WebUI
             RegisterRoutes(RouteTable.Routes);
 
             Container = new UnityContainer();
-            var file = Settings.Default.Unity_Container_Name;
 
-            // The container name from settings, "xml" by default, is passed as the file argument,
+            // The container name from settings, "xml" by default, is passed as the container name,
             // after areas and routes are registered.
-            BootStrapper.Run(Container, Settings.Default.Unity_Configuation_Section_Name, file);
+            BootStrapper.Run(Container, Settings.Default.Unity_Configuation_Section_Name, Settings.Default.Unity_Container_Name);
         }
 
         public static void RegisterRoutes(RouteCollection routes)
